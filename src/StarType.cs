@@ -1,0 +1,4 @@
+public enum StarType
+{
+    星体
+}
