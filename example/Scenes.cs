@@ -167,22 +167,24 @@ public static class Scenes
         return star;
     }
 
+    /// <summary>
+    /// The model sways to its sound; a walker inside it walks to its point and then plays its animation.
+    /// </summary>
     static GameObject BuildSolarTermModel(int n)
     {
         GameObject model = Node(n + "ARModelSolarTerms", null, typeof(ARDiscovery), typeof(Animator), typeof(AudioSource),
-            typeof(AnimationSoundAlign), typeof(WalkStop24Term), typeof(LookAtThePoint), typeof(MeshRenderer));
-        Animator animator = model.GetComponent<Animator>();
+            typeof(AnimationSoundAlign), typeof(LookAtThePoint), typeof(MeshRenderer));
         AnimationSoundAlign align = model.GetComponent<AnimationSoundAlign>();
-        align.animator = animator;
+        align.animator = model.GetComponent<Animator>();
         align.timeInit = 3;
         align.timeWait = 2;
-        WalkStop24Term walk = model.GetComponent<WalkStop24Term>();
-        walk.animator = animator;
-        walk.time = 5;
-        walk.point = new Vector3(0, 0, 1);
         model.GetComponent<LookAtThePoint>().TargetPoint = Node("TargetPoint", model.transform).transform;
         if (n == 14)
             model.AddComponent<Chushu14swallow>().audioSource = model.GetComponent<AudioSource>();
+        WalkStop24Term walk = Node("Walker", model.transform, typeof(Animator), typeof(WalkStop24Term)).GetComponent<WalkStop24Term>();
+        walk.animator = walk.GetComponent<Animator>();
+        walk.time = 5;
+        walk.point = new Vector3(0, 0, 1);
         return model;
     }
 }

@@ -46,6 +46,7 @@ namespace UnityEngine
         {
             HasQuit = false;
             Time.time = 0;
+            Input.gyro.enabled = false;
             PlayerPrefs.Load();
             LoadNow(scene);
         }

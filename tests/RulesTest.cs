@@ -1,0 +1,113 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+/// <summary>
+/// The rules the jobs rest on: the table readers, the angle conversions and the sky position.
+/// </summary>
+public class RulesTest : App
+{
+    static string WriteAsset(string name, string text)
+    {
+        File.WriteAllText(Path.Combine(Application.streamingAssetsPath, name), text);
+        return Path.Combine(Application.streamingAssetsPath, name);
+    }
+
+    const string Header = "HIP,name,anniversary,constellation,mag,skin,ra,dec,words\n";
+
+    [Fact]
+    public void TheTableSkipsItsHeaderKeepsTheFirstDuplicateLogsShortRowsAndJoinsExtraColumns()
+    {
+        WriteAsset("rules-pc.csv", Header + "A1,一,d,c,1.5,2,1h0m0s,2°0m0s,w\nA1,二,d,c,1,1,1h,2°,w\nSHORT,x\nA2,n,d,c,1,1,1h,2°,a,b,c\n");
+        var table = CSVFileXingxie.OpenCSV("rules-pc.csv");
+        Assert.Equal(new[] { "A1", "A2" }, table.Keys);
+        Assert.Equal("一", table["A1"].name);
+        Assert.Equal(1.5f, table["A1"].mag);
+        Assert.Equal("a,b,c", table["A2"].words);
+        Assert.Contains("重复的: A1", Log.ToString());
+        Assert.Contains("####错误的列 SHORT", Log.ToString());
+    }
+
+    [Fact]
+    public void TheAndroidReaderHandlesQuotesEscapesAndTheByteOrderMark()
+    {
+        WriteAsset("rules-android.csv", "\uFEFFB1,n,d,c,1,1,1h,2°,w\n# a comment\n" + Header
+            + "B2,\"名,字\",d,c,1,1,1h,2°,\"say \"\"hi\"\"\\nbye\"\n");
+        Application.platform = RuntimePlatform.Android;
+        try
+        {
+            var table = CSVFileXingxie.OpenCSV("rules-android.csv");
+            Assert.Equal(new[] { "B1", "B2" }, table.Keys);
+            Assert.Equal("名,字", table["B2"].name);
+            Assert.Equal("say \"hi\"\nbye", table["B2"].words);
+            Assert.Contains("FormatException", Log.ToString());
+            Assert.Empty(CSVFileXingxie.OpenCSV("missing.csv"));
+        }
+        finally
+        {
+            Application.platform = RuntimePlatform.LinuxPlayer;
+        }
+    }
+
+    [Fact]
+    public void ThePCReaderTakesAURLAndSkipsTheHIPHeader()
+    {
+        string path = WriteAsset("rules-url.csv", Header + "C1,n,d,c,1,1,1h,2°,w,x\n");
+        var table = CSVFileXingxie.OpenCSVPC("file://" + path);
+        Assert.Equal("w,x", table["C1"].words);
+        Assert.Single(table);
+        Assert.DoesNotContain("FormatException", Log.ToString());
+    }
+
+    [Fact]
+    public void DegreesMinutesAndSecondsBecomeDecimalDegrees()
+    {
+        Assert.Equal((12 + 51 / 60f + 55 / 3600f) * 15, UsingModels.ConvertDMSToDD("12h51m55s", true), 3);
+        Assert.Equal(-5.2369f, UsingModels.ConvertDMSToDD("-5°14m13s", false), 3);
+        Assert.Equal(-0.5f, UsingModels.ConvertDMSToDD("-0°30′0″", false), 3);
+    }
+
+    [Fact]
+    public void AnglesPrintAsSignedDegreesWithTwoDigitPairs()
+    {
+        BasicStar star = new BasicStar();
+        Assert.Equal("+12°34′56′′", star.SwitchAngleFormat(12.3456f, false));
+        Assert.Equal("-10°00′00′′", star.SwitchAngleFormat(350, true));
+        Assert.Equal("+350°00′00′′", star.SwitchAngleFormat(350, false));
+        Assert.Equal("+5°07′00′′", star.SwitchAngleFormat(5.07f, true));
+    }
+
+    [Fact]
+    public void APoleStarStandsAtTheLatitudeDueNorthAndItsOppositeBelowTheHorizon()
+    {
+        Vector3 north = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 37.95f, 90, 0);
+        Assert.Equal(39.9f, north.x, 2);
+        Assert.Equal(0, Mathf.Repeat(north.y + 180, 360) - 180, 1);
+        Vector3 south = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 37.95f, -90, 0);
+        Assert.Equal(360 - 39.9f, south.x, 2);
+        Assert.StartsWith("-39°", new BasicStar().SwitchAngleFormat(south.x, true));
+    }
+
+    [Fact]
+    public void TheIPhoneCheckTakesNotchedModelsOnIOS11OrLater()
+    {
+        IPhoneXScreeenSetting setting = new IPhoneXScreeenSetting();
+        try
+        {
+            SystemInfo.operatingSystem = "iOS 13.3";
+            SystemInfo.deviceModel = "iPhone11,2";
+            Assert.True(setting.DeviceIOSAction());
+            SystemInfo.deviceModel = "iPhone10,3";
+            Assert.True(setting.DeviceIOSAction());
+            SystemInfo.deviceModel = "iPhone10,1";
+            Assert.False(setting.DeviceIOSAction());
+            SystemInfo.operatingSystem = "iOS 10.3";
+            SystemInfo.deviceModel = "iPhone11,2";
+            Assert.False(setting.DeviceIOSAction());
+        }
+        finally
+        {
+            SystemInfo.deviceModel = "Stand-in";
+        }
+    }
+}
