@@ -31,16 +31,15 @@ public class MainActivity : MonoBehaviour
     }
 
     /// <summary>
-    /// 0..1 from the layer bar sets the faintest magnitude shown; 1 shows every star, and a star
-    /// with no brightness (-100) always shows.
+    /// 0..1 from the layer bar sets the faintest magnitude shown, up to 6.5 (every star seen by eye).
+    /// A star with no brightness (-100) is below every limit, so it always shows.
     /// </summary>
     public void UpdateStarBrightnessInGyro(float value)
     {
         float faintestShown = BrightestMag + (FaintestMag - BrightestMag) * value;
         foreach (BasicStar star in UsingModels.Instance.AllStarsList)
         {
-            float mag = star.GetBrightness();
-            star.gameObject.SetActive(value >= 1 || mag == -100 || mag <= faintestShown);
+            star.gameObject.SetActive(star.GetBrightness() <= faintestShown);
         }
     }
 

@@ -60,10 +60,14 @@ public class JobsTest : App
         XingxieBasicStar star = Get<XingxieBasicStar>("FXXingxieBasicStar(Clone)");
         Assert.True(star.SelectedInMain);
         Assert.Equal("HIP27989", Get<Text>("TextInfo").text);
+        Assert.True(Host.Find("TextInfo").activeSelf);
         Vector3 seen = Camera.main.WorldToScreenPoint(star.ConstellationFoucsTransform.position);
         Assert.Equal(Screen.width / 2f, seen.x, 1);
         Assert.Equal(Screen.height / 2f, seen.y, 1);
         Assert.Equal(CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 88.7917f, 7.4069f, 0).y, star.transform.eulerAngles.y, 0);
+        Camera.main.transform.LookAt(Vector3.zero - star.ConstellationFoucsTransform.position);
+        Player.Wait(0.1f);
+        Assert.False(Host.Find("TextInfo").activeSelf);
         Host.Execute("call FXXingxieBasicStar(Clone) GetAltitude");
         Assert.Matches("[+-]\\d+°\\d\\d′\\d\\d′′", Log.ToString());
 

@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -77,15 +78,46 @@ public class RulesTest : App
         Assert.Equal("+5°07′00′′", star.SwitchAngleFormat(5.07f, true));
     }
 
-    [Fact]
-    public void APoleStarStandsAtTheLatitudeDueNorthAndItsOppositeBelowTheHorizon()
+    static float Altitude(Vector3 euler)
     {
-        Vector3 north = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 37.95f, 90, 0);
-        Assert.Equal(39.9f, north.x, 2);
-        Assert.Equal(0, Mathf.Repeat(north.y + 180, 360) - 180, 1);
-        Vector3 south = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 37.95f, -90, 0);
-        Assert.Equal(360 - 39.9f, south.x, 2);
-        Assert.StartsWith("-39°", new BasicStar().SwitchAngleFormat(south.x, true));
+        return euler.x > 180 ? euler.x - 360 : euler.x;
+    }
+
+    [Fact]
+    public void StarsCulminateDueSouthSetDueWestAndThePoleStandsAtTheLatitude()
+    {
+        float culminating = 0;
+        for (float ra = 0; ra < 360; ra += 0.25f)
+            if (Altitude(CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, ra, 0, 0)) > Altitude(CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, culminating, 0, 0)))
+                culminating = ra;
+        Vector3 south = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, culminating, 0, 0);
+        Assert.Equal(50.1f, south.x, 0);
+        Assert.Equal(180, south.y, 0);
+        Vector3 west = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, culminating - 90, 0, 0);
+        Assert.Equal(0, Altitude(west), 0);
+        Assert.Equal(270, west.y, 0);
+
+        Vector3 pole = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 37.95f, 90, 0);
+        Assert.Equal(39.9f, pole.x, 2);
+        Assert.Equal(0, Mathf.Repeat(pole.y + 180, 360) - 180, 1);
+        Vector3 southPole = CelestialCoordinates.CalculateWorldCoordinates(116.4f, 39.9f, 37.95f, -90, 0);
+        Assert.StartsWith("-39°", new BasicStar().SwitchAngleFormat(southPole.x, true));
+    }
+
+    [Fact]
+    public void ALocationFixPlacesEveryStarAgain()
+    {
+        StartMain();
+        Query("HIP27989");
+        Transform star = Host.Find("FXXingxieBasicStar(Clone)").transform;
+        Environment.SetEnvironmentVariable("UNITY_LOCATION", "-33.9,18.4");
+        new GameObject("GetGPS", typeof(GetGPS));
+        Player.Frame();
+        Vector3 cape = CelestialCoordinates.CalculateWorldCoordinates(18.4f, -33.9f, 88.7917f, 7.4069f, 0);
+        Assert.Equal(cape.x, star.localEulerAngles.x, 0);
+        Assert.Equal(cape.y, star.localEulerAngles.y, 0);
+        Assert.Equal(CelestialCoordinates.CalculateWorldCoordinates(18.4f, -33.9f, Get<BasicStarTheSolarTerms>("立春").ra,
+            Get<BasicStarTheSolarTerms>("立春").dec, 0).y, Host.Find("立春").transform.localEulerAngles.y, 0);
     }
 
     [Fact]

@@ -13,7 +13,7 @@ namespace UnityEngine
     {
         public bool isDone { get { return true; } }
         public string error { get; private set; }
-        public byte[] bytes { get; private set; }
+        byte[] bytes;
         public string text { get { return bytes == null ? "" : System.Text.Encoding.UTF8.GetString(bytes); } }
 
         public WWW(string url)
@@ -62,7 +62,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequest
     {
-        public string url, method;
+        string url, method;
         public UploadHandler uploadHandler;
         public DownloadHandler downloadHandler = new DownloadHandler();
         public bool isDone { get; private set; }

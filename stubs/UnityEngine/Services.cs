@@ -49,9 +49,9 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { LinuxPlayer = 13, IPhonePlayer = 8, Android = 11 }
-    public enum UserAuthorization { WebCam = 1, Microphone = 2 }
-    public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
+    public enum RuntimePlatform { LinuxPlayer = 13, Android = 11 }
+    public enum UserAuthorization { WebCam = 1 }
+    public enum NetworkReachability { NotReachable, ReachableViaLocalAreaNetwork = 2 }
 
     public static class Application
     {
