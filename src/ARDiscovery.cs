@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Drives an AR model while it is placed on the ground; a model shown in the sky keeps only its mesh.
+/// On an AR model prefab; a model shown in the sky drops this script and keeps only its mesh.
 /// </summary>
 public class ARDiscovery : MonoBehaviour
 {
