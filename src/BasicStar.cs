@@ -117,8 +117,8 @@ public class BasicStar : MonoBehaviour
     }
 
     /// <summary>
-    /// Digits after the point are printed as two-digit pairs, not sexagesimal. For example, 12.3456
-    /// gives "+12°34′56′′", and an altitude of 350 gives "-10°00′00′′".
+    /// Prints degrees, arc-minutes and arc-seconds. For example, 12.5 gives "+12°30′00′′", and an
+    /// altitude of 350 gives "-10°00′00′′".
     /// </summary>
     public string SwitchAngleFormat(float angle, bool isAltitude)
     {
@@ -136,7 +136,7 @@ public class BasicStar : MonoBehaviour
         string degree = ((int)angle).ToString();
 
         string min;
-        int temp = (int)(angle * 100) - (int)angle * 100;
+        int temp = (int)(angle * 60) - (int)angle * 60;
         // Values under 10 get a leading zero, and zero or less prints "00".
         if (temp < 10)
             if (temp <= 0)
@@ -148,7 +148,7 @@ public class BasicStar : MonoBehaviour
 
 
         string sec;
-        temp = (int)(angle * 10000) - (int)(angle * 100) * 100;
+        temp = (int)(angle * 3600) - (int)(angle * 60) * 60;
         if (temp < 10)
             if (temp <= 0)
                 sec = "00";

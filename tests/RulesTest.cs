@@ -69,13 +69,14 @@ public class RulesTest : App
     }
 
     [Fact]
-    public void AnglesPrintAsSignedDegreesWithTwoDigitPairs()
+    public void AnglesPrintAsSignedDegreesMinutesAndSeconds()
     {
         BasicStar star = new BasicStar();
-        Assert.Equal("+12°34′56′′", star.SwitchAngleFormat(12.3456f, false));
+        Assert.Equal("+12°30′00′′", star.SwitchAngleFormat(12.5f, false));
+        Assert.Equal("+40°45′45′′", star.SwitchAngleFormat(40.7625f, true));
         Assert.Equal("-10°00′00′′", star.SwitchAngleFormat(350, true));
         Assert.Equal("+350°00′00′′", star.SwitchAngleFormat(350, false));
-        Assert.Equal("+5°07′00′′", star.SwitchAngleFormat(5.07f, true));
+        Assert.Equal("+5°07′30′′", star.SwitchAngleFormat(5.125f, true));
     }
 
     static float Altitude(Vector3 euler)
