@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using UnityEngine;
@@ -11,8 +12,7 @@ using UnityEngine;
 public class CSVFileXingxie : MonoBehaviour
 {
     /// <summary>
-    /// Static and never cleared, so each load logs again the duplicates and bad rows found by
-    /// earlier loads.
+    /// The duplicates and bad rows of the current load; each load starts them empty.
     /// </summary>
     static string ChongFu;
     static string Cuowu;
@@ -24,6 +24,8 @@ public class CSVFileXingxie : MonoBehaviour
     public static Dictionary<string, XingxieInfo> OpenCSV(string name)
     {
         Dictionary<string, XingxieInfo> myDictionary = new Dictionary<string, XingxieInfo>();
+        ChongFu = null;
+        Cuowu = null;
 
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -54,7 +56,7 @@ public class CSVFileXingxie : MonoBehaviour
                         xi.name = myline[1];
                         xi.anniversary = myline[2];
                         xi.constellation = myline[3];
-                        xi.mag = float.Parse(myline[4]);
+                        xi.mag = float.Parse(myline[4], CultureInfo.InvariantCulture);
                         xi.skin = int.Parse(myline[5]);
                         xi.ra = myline[6];
                         xi.dec = myline[7];
@@ -88,7 +90,7 @@ public class CSVFileXingxie : MonoBehaviour
                                 xi.name = myline[1];
                                 xi.anniversary = myline[2];
                                 xi.constellation = myline[3];
-                                xi.mag = float.Parse(myline[4]);
+                                xi.mag = float.Parse(myline[4], CultureInfo.InvariantCulture);
                                 xi.skin = int.Parse(myline[5]);
                                 xi.ra = myline[6];
                                 xi.dec = myline[7];
@@ -135,81 +137,85 @@ public class CSVFileXingxie : MonoBehaviour
             streamReader.ReadLine();
             while ((strLine = streamReader.ReadLine()) != null)
             {           
-                strLine=strLine.Trim();
-                // A plain comma split with no quote handling; RemoveEmptyEntries drops empty
-                // fields, so one blank column shifts every later column left.
-                string[] arrayString = strLine.Split(new string[] { "," }, StringSplitOptions.RemoveEmptyEntries);
+                try
+                {
+                    strLine=strLine.Trim();
+                    // A plain comma split with no quote handling; an empty field keeps its place.
+                    string[] arrayString = strLine.Split(new string[] { "," }, StringSplitOptions.None);
 
-                // There is no try/catch on this path, so one bad number aborts the whole load.
-                if (arrayString.Length == 9)
-                {
-                    XingxieInfo xi = new XingxieInfo();
-                    xi.hip = arrayString[0];
-                    xi.name = arrayString[1];
-                    xi.anniversary = arrayString[2];
-                    xi.constellation = arrayString[3];
-                    xi.mag = float.Parse(arrayString[4]);
-                    xi.skin = int.Parse(arrayString[5]);
-                    xi.ra = arrayString[6];
-                    xi.dec = arrayString[7];
-                    xi.words = arrayString[8];
-                    if (myDictionary.ContainsKey(xi.hip))
+                    if (arrayString.Length == 9)
                     {
-                        Debug.Log("重复的: "+xi.hip);
-                        ChongFu+=(xi.hip+"\n");
-                    }
-                    else
-                    {
-                        myDictionary.Add(xi.hip, xi); 
-                    }
-                   
-                }
-                else
-                {
-                    if (arrayString!=null&&arrayString.Length>0)
-                    {                            
-                        if (arrayString.Length<9)
+                        XingxieInfo xi = new XingxieInfo();
+                        xi.hip = arrayString[0];
+                        xi.name = arrayString[1];
+                        xi.anniversary = arrayString[2];
+                        xi.constellation = arrayString[3];
+                        xi.mag = float.Parse(arrayString[4], CultureInfo.InvariantCulture);
+                        xi.skin = int.Parse(arrayString[5]);
+                        xi.ra = arrayString[6];
+                        xi.dec = arrayString[7];
+                        xi.words = arrayString[8];
+                        if (myDictionary.ContainsKey(xi.hip))
                         {
-                            Cuowu += arrayString[0]+"\n";
+                            Debug.Log("重复的: "+xi.hip);
+                            ChongFu+=(xi.hip+"\n");
                         }
                         else
                         {
-                            Debug.Log("错误的列: "+arrayString[0]+"   列项数"+arrayString.Length);
-                            XingxieInfo xi = new XingxieInfo();
-                            xi.hip = arrayString[0];
-                            xi.name = arrayString[1];
-                            xi.anniversary = arrayString[2];
-                            xi.constellation = arrayString[3];
-                            xi.mag = float.Parse(arrayString[4]);
-                            xi.skin = int.Parse(arrayString[5]);
-                            xi.ra = arrayString[6];
-                            xi.dec = arrayString[7];
-                            for (int i = 8; i < arrayString.Length; i++)
+                            myDictionary.Add(xi.hip, xi); 
+                        }
+                   
+                    }
+                    else
+                    {
+                        if (arrayString!=null&&arrayString.Length>0)
+                        {                            
+                            if (arrayString.Length<9)
                             {
-                                xi.words += arrayString[i];
-                                if (i != arrayString.Length-1)
-                                {
-                                    xi.words += ",";
-                                }
-                            }
-
-                            if (myDictionary.ContainsKey(xi.hip))
-                            {
-                               
-                                Debug.Log("重复的: "+xi.hip);
-                                ChongFu+=xi.hip+"\n";
+                                Cuowu += arrayString[0]+"\n";
                             }
                             else
                             {
-                                myDictionary.Add(xi.hip, xi);
+                                Debug.Log("错误的列: "+arrayString[0]+"   列项数"+arrayString.Length);
+                                XingxieInfo xi = new XingxieInfo();
+                                xi.hip = arrayString[0];
+                                xi.name = arrayString[1];
+                                xi.anniversary = arrayString[2];
+                                xi.constellation = arrayString[3];
+                                xi.mag = float.Parse(arrayString[4], CultureInfo.InvariantCulture);
+                                xi.skin = int.Parse(arrayString[5]);
+                                xi.ra = arrayString[6];
+                                xi.dec = arrayString[7];
+                                for (int i = 8; i < arrayString.Length; i++)
+                                {
+                                    xi.words += arrayString[i];
+                                    if (i != arrayString.Length-1)
+                                    {
+                                        xi.words += ",";
+                                    }
+                                }
+
+                                if (myDictionary.ContainsKey(xi.hip))
+                                {
+                               
+                                    Debug.Log("重复的: "+xi.hip);
+                                    ChongFu+=xi.hip+"\n";
+                                }
+                                else
+                                {
+                                    myDictionary.Add(xi.hip, xi);
+                                }
                             }
-                        }
                       
-                    }                       
+                        }                       
+                    }
+                }
+                catch (Exception ex)
+                {
+                    Debug.LogError("" + ex.ToString());
                 }
             }
 
-            // Never reached when a parse throws, so the stream is left open in that case.
             streamReader.Close();
             fileStream.Close();          
         }
@@ -377,6 +383,8 @@ public class CSVFileXingxie : MonoBehaviour
     public static Dictionary<string, XingxieInfo> OpenCSVPC(string name)//static 静态方法
     {
         Dictionary<string, XingxieInfo> myDictionary = new Dictionary<string, XingxieInfo>();
+        ChongFu = null;
+        Cuowu = null;
 
         WWW temp = new WWW(name);
         while (temp.isDone == false) { }
@@ -401,7 +409,7 @@ public class CSVFileXingxie : MonoBehaviour
                     xi.name = myline[1];
                     xi.anniversary = myline[2];
                     xi.constellation = myline[3];
-                    xi.mag = float.Parse(myline[4]);
+                    xi.mag = float.Parse(myline[4], CultureInfo.InvariantCulture);
                     xi.skin = int.Parse(myline[5]);
                     xi.ra = myline[6];
                     xi.dec = myline[7];
@@ -433,7 +441,7 @@ public class CSVFileXingxie : MonoBehaviour
                             xi.name = myline[1];
                             xi.anniversary = myline[2];
                             xi.constellation = myline[3];
-                            xi.mag = float.Parse(myline[4]);
+                            xi.mag = float.Parse(myline[4], CultureInfo.InvariantCulture);
                             xi.skin = int.Parse(myline[5]);
                             xi.ra = myline[6];
                             xi.dec = myline[7];

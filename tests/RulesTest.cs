@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -17,13 +18,20 @@ public class RulesTest : App
     const string Header = "HIP,name,anniversary,constellation,mag,skin,ra,dec,words\n";
 
     [Fact]
-    public void TheTableSkipsItsHeaderKeepsTheFirstDuplicateLogsShortRowsAndJoinsExtraColumns()
+    public void TheTableSkipsItsHeaderKeepsTheFirstDuplicateLogsShortAndBadRowsAndJoinsExtraColumns()
     {
-        WriteAsset("rules-pc.csv", Header + "A1,一,d,c,1.5,2,1h0m0s,2°0m0s,w\nA1,二,d,c,1,1,1h,2°,w\nSHORT,x\nA2,n,d,c,1,1,1h,2°,a,b,c\n");
+        WriteAsset("rules-pc.csv", Header + "A1,一,d,c,1.5,2,1h0m0s,2°0m0s,w\nA1,二,d,c,1,1,1h,2°,w\nSHORT,x\nBAD,n,d,c,x,1,1h,2°,w\n"
+            + "A2,n,d,c,1,1,1h,2°,a,b,c\nA3,n,,c,2,1,1h,2°,w\n");
+        // A phone whose decimal separator is a comma still reads the table's points.
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
         var table = CSVFileXingxie.OpenCSV("rules-pc.csv");
-        Assert.Equal(new[] { "A1", "A2" }, table.Keys);
+        CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+        Assert.Equal(new[] { "A1", "A2", "A3" }, table.Keys);
         Assert.Equal("一", table["A1"].name);
         Assert.Equal(1.5f, table["A1"].mag);
+        Assert.Equal("", table["A3"].anniversary);
+        Assert.Equal("w", table["A3"].words);
+        Assert.Contains("FormatException", Log.ToString());
         Assert.Equal("a,b,c", table["A2"].words);
         Assert.Contains("重复的: A1", Log.ToString());
         Assert.Contains("####错误的列 SHORT", Log.ToString());
