@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text.RegularExpressions;
 using UnityEngine;
 
@@ -48,7 +49,7 @@ public class UsingModels : MonoBehaviour
         float unit = 1;
         for (int i = 0; i < parts.Count && i < 3; i++)
         {
-            dd += float.Parse(parts[i].Value) / unit;
+            dd += float.Parse(parts[i].Value, CultureInfo.InvariantCulture) / unit;
             unit *= 60;
         }
         if (isRA)

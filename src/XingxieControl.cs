@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Globalization;
 using System.Text;
 using System.Text.RegularExpressions;
 using LitJson;
@@ -147,7 +148,7 @@ public class XingxieControl : MonoBehaviour
             xi.name = sArray1[1];
             xi.anniversary = sArray1[2];
             xi.constellation = sArray1[3];
-            xi.mag = float.Parse(sArray1[4]);
+            xi.mag = float.Parse(sArray1[4], CultureInfo.InvariantCulture);
             xi.skin = -1;
             xi.ra = sArray1[5];
             xi.dec = sArray1[6];
@@ -163,7 +164,7 @@ public class XingxieControl : MonoBehaviour
             xi.name = sArray1[1];
             xi.anniversary = sArray1[2];
             xi.constellation = sArray1[3];
-            xi.mag = float.Parse(sArray1[4]);
+            xi.mag = float.Parse(sArray1[4], CultureInfo.InvariantCulture);
             xi.skin = int.Parse(sArray1[5]);
             xi.ra = sArray1[6];
             xi.dec = sArray1[7];
@@ -223,7 +224,7 @@ public class XingxieControl : MonoBehaviour
 
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json.ToString());
 
-        UnityWebRequest unityWeb = new UnityWebRequest(GetURL, "POST");
+        using UnityWebRequest unityWeb = new UnityWebRequest(GetURL, "POST");
         unityWeb.uploadHandler = new UploadHandlerRaw(bytes);
         unityWeb.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         unityWeb.downloadHandler = new DownloadHandlerBuffer();
@@ -305,7 +306,7 @@ public class XingxieControl : MonoBehaviour
 
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json.ToString());
 
-        UnityWebRequest unityWeb = new UnityWebRequest(SetURL, "POST");
+        using UnityWebRequest unityWeb = new UnityWebRequest(SetURL, "POST");
         unityWeb.uploadHandler = new UploadHandlerRaw(bytes);
         unityWeb.SetRequestHeader("Content-Type", "application/json;charset=utf-8");
         unityWeb.downloadHandler = new DownloadHandlerBuffer();

@@ -168,7 +168,7 @@ namespace UnityEngine
                 return;
             }
             string[] parts = Setting.Split(',');
-            lastData = new LocationInfo { latitude = float.Parse(parts[0]), longitude = float.Parse(parts[1]) };
+            lastData = new LocationInfo { latitude = float.Parse(parts[0], System.Globalization.CultureInfo.InvariantCulture), longitude = float.Parse(parts[1], System.Globalization.CultureInfo.InvariantCulture) };
             status = LocationServiceStatus.Running;
         }
     }
