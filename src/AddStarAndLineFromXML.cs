@@ -51,7 +51,7 @@ public class AddStarAndLineFromXML : MonoBehaviour
         // null strings.
         myElementStarsStruct = new StarLineStruct[consCount];
         // Reads the "starinconstellation" asset from a Resources folder as text.
-        string text = Resources.Load("starinconstellation").ToString();
+        string text = Resources.Load("starinconstellation")?.ToString();
         if (!string.IsNullOrEmpty(text))
         {
             XmlDocument doc = new XmlDocument();

@@ -10,7 +10,7 @@ public class BackgroundCamera : MonoBehaviour
     public string deviceName;
     /// <summary>
     /// True only once a camera texture is playing. It keeps StartCamera from starting a second
-    /// coroutine.
+    /// coroutine, and a second coroutine still waiting on the prompt from making another texture.
     /// </summary>
     bool Draw = false;
 
@@ -59,7 +59,7 @@ public class BackgroundCamera : MonoBehaviour
         if (Application.HasUserAuthorization(UserAuthorization.WebCam))
         {
             WebCamDevice[] devices = WebCamTexture.devices;
-            if (devices.Length > 0)
+            if (devices.Length > 0 && !Draw)
             {
                 deviceName = devices[0].name;
                 // Always uses the first device and asks for a screen-sized texture at 50 fps; the

@@ -32,7 +32,8 @@ public class LayersSettingUI : MonoBehaviour
         ImageFillAmount.fillAmount = FillAmountValue;
         RectTransformLayersSetUI.localScale = Vector3.one;
         UpdateUI(Screen.orientation);
-        // Each call adds another subscription.
+        // Drops the earlier subscription first, so repeated calls keep one.
+        DisplayGeometry.UpdateDiaplayGeometry -= UpdateUI;
         DisplayGeometry.UpdateDiaplayGeometry += UpdateUI;
     }
 

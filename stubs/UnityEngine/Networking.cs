@@ -60,7 +60,7 @@ namespace UnityEngine.Networking
 
     public class UnityWebRequestAsyncOperation : AsyncOperation { }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         string url, method;
         public UploadHandler uploadHandler;
@@ -108,6 +108,12 @@ namespace UnityEngine.Networking
             }
             isDone = true;
             return new UnityWebRequestAsyncOperation { isDone = true };
+        }
+
+        public void Dispose()
+        {
+            uploadHandler = null;
+            downloadHandler = null;
         }
     }
 }
