@@ -60,7 +60,6 @@ public class LayersSettingUI : MonoBehaviour
     {
         if (InSetTimeState)
         {
-            Input.GetMouseButtonDown(0);
             if (Input.GetMouseButtonUp(0))
             {
                 SettingTime = false;
@@ -68,7 +67,6 @@ public class LayersSettingUI : MonoBehaviour
 
             if (Input.touchCount == 1)
             {
-                var touch = Input.GetTouch(0).phase;
                 if (Input.GetTouch(0).phase == TouchPhase.Ended)
                 {
                     SettingTime = false;

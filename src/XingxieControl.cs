@@ -219,8 +219,6 @@ public class XingxieControl : MonoBehaviour
         writer.WritePropertyName("name");      //写入键并跟：(冒号)
         writer.Write(nameid);     //写入值
         writer.WriteObjectEnd();                //写入后缀}
-        // This result is never used; the raw writer text is what gets sent.
-        string str = JsonMapper.ToJson(JsonMapper.ToObject(json.ToString()));
 
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json.ToString());
 
@@ -302,7 +300,6 @@ public class XingxieControl : MonoBehaviour
         writer.WritePropertyName("content");      //写入键并跟：(冒号)
         writer.Write(content);     //写入值
         writer.WriteObjectEnd();                //写入后缀}
-        string str = JsonMapper.ToJson(JsonMapper.ToObject(json.ToString()));
 
         byte[] bytes = System.Text.Encoding.UTF8.GetBytes(json.ToString());
 
