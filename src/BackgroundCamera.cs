@@ -78,7 +78,7 @@ public class BackgroundCamera : MonoBehaviour
         // R is height/width, so the plane keeps the screen's aspect. For example, 1920x1080
         // landscape gives R=0.5625 and a scale of about 1022x575, while 1080x1920 portrait gives
         // about 575x323 on the rotated plane. Other orientations leave the transform as it is.
-        float R = (float)Screen.height / (float)Screen.width;
+        float R = (float)Screen.height / Screen.width;
         switch (so)
         {
             case ScreenOrientation.LandscapeLeft:

@@ -144,7 +144,7 @@ public class BasicStarTheSolarTerms : BasicStar
 
     private void CreateOneselfNameUI()
     {
-        UITextName = Instantiate(UsingModels.Instance.StarNameUIInMain) as GameObject;
+        UITextName = Instantiate(UsingModels.Instance.StarNameUIInMain);
         MySetUIElementPosition = UITextName.GetComponent<SetUIPositionInMain>();
         MySetUIElementPosition.AddTargetObject(NodeFoucs.transform, MyStarInfo.StarName, FontSize);
         MySetUIElementPosition.onClickDelegate = OnClick;

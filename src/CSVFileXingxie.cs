@@ -122,7 +122,7 @@ public class CSVFileXingxie : MonoBehaviour
                 }
                 catch (Exception ex)
                 {
-                    Debug.LogError("" + ex.ToString());
+                    Debug.LogError(ex.ToString());
                 }
             }
         }
@@ -212,7 +212,7 @@ public class CSVFileXingxie : MonoBehaviour
                 }
                 catch (Exception ex)
                 {
-                    Debug.LogError("" + ex.ToString());
+                    Debug.LogError(ex.ToString());
                 }
             }
 
@@ -471,7 +471,7 @@ public class CSVFileXingxie : MonoBehaviour
             }
             catch (Exception ex)
             {
-                Debug.LogError("" + ex.ToString());
+                Debug.LogError(ex.ToString());
             }
         }
 
