@@ -122,14 +122,14 @@ public class BasicStar : MonoBehaviour
     /// </summary>
     public string SwitchAngleFormat(float angle, bool isAltitude)
     {
-        string sigh = "+";
+        string sign = "+";
 
         // An altitude of 270 or more is read as below the horizon and mirrored to a negative
         // value.
         if (isAltitude && angle >= 270)
         {
             angle = 360 - angle;
-            sigh = "-";
+            sign = "-";
         }
 
         // Degrees are truncated, not rounded.
@@ -157,7 +157,7 @@ public class BasicStar : MonoBehaviour
         else
             sec = temp.ToString();
 
-        return sigh + degree + "°" + min + "′" + sec + "′′";
+        return sign + degree + "°" + min + "′" + sec + "′′";
     }
 
     public virtual string[] GetRightAscensionDeclination()
